@@ -11,7 +11,7 @@ namespace EasyEval.Tests
             EasyEval form = Harness.Start();
 
             var pages = Harness.Pages(form);
-            Assert.Equal(new[] { "PageInformation", "PageIllnessAnxiety" }, pages.Keys);
+            Assert.Equal(new[] { "PageInformation", "PageDiagnosis", "PageIllnessAnxiety" }, pages.Keys);
             Assert.Equal("tabPageInformation", pages["PageInformation"].Parent.Name);
             Assert.Equal("tabPageDiagnosis", pages["PageIllnessAnxiety"].Parent.Name);
             TreeNode contents = Harness.Get<TreeView>(form, "treeViewContents").Nodes["Contents"];
