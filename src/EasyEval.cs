@@ -944,13 +944,15 @@ namespace EasyEval
         }
 
         /// <summary>
-        /// Any type that reaches this binder is rejected, so the header and page data may hold only
-        /// types the formatter reads without binding: strings, numbers and byte arrays.
+        /// Only mscorlib's System.Int32, the version and the page count, is admitted; any other type
+        /// that reaches this binder is rejected. Strings and byte arrays are read without binding.
         /// </summary>
         private sealed class PrimitiveOnlyBinder : SerializationBinder  // Template header holds only strings, numbers and byte arrays
         {
             public override Type BindToType(string assemblyName, string typeName)
             {
+                if (assemblyName != null && assemblyName.StartsWith("mscorlib") && typeName == "System.Int32")
+                    return null;
                 throw new SerializationException("Unexpected type in template file: " + typeName);
             }
         }
