@@ -613,6 +613,7 @@ namespace EasyEval
 
         private void toolStripButtonOpen_Click(object sender, EventArgs e)  // Checks unsaved template, brings the file open dialog
         {
+            CheckUnsavedClaimantTemplate();
             string templateFile = null;
             // Recent-file links carry the file path as their text. Only linkLabelOpen, among
             // LinkLabel senders, asks for a file.

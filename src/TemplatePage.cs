@@ -585,9 +585,8 @@ namespace EasyEval
                             //     if radiobutton.checked = true, 則取出<這值>， 
                             else if (value.Control != null)
                             {
-                                // value.Control is looked up on this page, even when value.Page
-                                // names another one.
-                                eval += GetControlValue(PageControls[value.Control], value.LowerCaseFirstLetter);
+                                // value.Control is looked up on the page that value.Page names.
+                                eval += GetControlValue(page.PageControls[value.Control], value.LowerCaseFirstLetter);
                             }
 
                             //沒明確指出要要取哪個元件的值 則使用目前的元件值
