@@ -88,7 +88,7 @@ namespace EasyEval
         /// <summary>
         /// The items as RTF text: a paragraph a row, its cells split by tabs.
         /// </summary>
-        public static string RederToRTF(ListView listView)
+        public static string RenderToRTF(ListView listView)
         {
             string rtf = "";
             foreach (ListViewItem item in listView.Items)

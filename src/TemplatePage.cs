@@ -623,9 +623,9 @@ namespace EasyEval
                             if (lv.Items.Count > 0)
                             {
                                 // An empty list gives "". Otherwise the RTF from
-                                // ListViewContents.RederToRTF gets the suffix first, then the
+                                // ListViewContents.RenderToRTF gets the suffix first, then the
                                 // prefix.
-                                eval += ListViewContents.RederToRTF(lv) + (value.Suffix != null ? value.Suffix : "");
+                                eval += ListViewContents.RenderToRTF(lv) + (value.Suffix != null ? value.Suffix : "");
 
                                 if (value.Prefix != null)
                                 {

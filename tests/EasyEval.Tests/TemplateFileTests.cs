@@ -73,7 +73,7 @@ namespace EasyEval.Tests
             stream.Position = 0;
             copy.Deserialize(stream);
             ListView read = (ListView)copy.PageControls["listView1"];
-            Assert.Equal("Sertraline\\tab 50 mg\\par Therapy\\tab weekly\\par ", ListViewContents.RederToRTF(read));
+            Assert.Equal("Sertraline\\tab 50 mg\\par Therapy\\tab weekly\\par ", ListViewContents.RenderToRTF(read));
 
             copy.OnContentChange(null, null);
             Assert.False(copy.ContentsChanged);
