@@ -543,15 +543,15 @@ namespace EasyEval
             }
             if (TemplateFile != "")
             {
-                bool hasChanges = true;
+                bool saved = true;
                 foreach (TemplatePage page in TemplatePages.Values)
                 {
                     if (page.ContentsChanged)
                     {
-                        hasChanges = false; break;
+                        saved = false; break;
                     }
                 }
-                if (hasChanges == true)
+                if (saved == true)
                 {
                     return;
                 }
@@ -746,14 +746,14 @@ namespace EasyEval
                 {
                     if (value.Tag == tag)
                     {
-                        TemplatePage parentTag = page;
+                        TemplatePage headerPage = page;
                         // The walk goes back through PrevPage until a page with a labelHeader
                         // control is found, naming the section a value belongs to.
-                        while (parentTag.Controls.ContainsKey("labelHeader") == false)
+                        while (headerPage.Controls.ContainsKey("labelHeader") == false)
                         {
-                            parentTag = parentTag.PrevPage;
+                            headerPage = headerPage.PrevPage;
                         }
-                        return parentTag.Controls["labelHeader"].Text;
+                        return headerPage.Controls["labelHeader"].Text;
                     }
                 }
             }
@@ -772,14 +772,14 @@ namespace EasyEval
                 // The Count <= 5 test allows at most six listed sections.
                 if (page.GetValues(ref values) == false && badPages.Count <= 5)
                 {
-                    TemplatePage parentTag = page;
-                    while (parentTag.Controls.ContainsKey("labelHeader") == false)
+                    TemplatePage headerPage = page;
+                    while (headerPage.Controls.ContainsKey("labelHeader") == false)
                     {
-                        parentTag = parentTag.PrevPage;
+                        headerPage = headerPage.PrevPage;
                     }
-                    if (badPages.Contains(parentTag.Controls["labelHeader"].Text) == false)
+                    if (badPages.Contains(headerPage.Controls["labelHeader"].Text) == false)
                     {
-                        badPages.Add(parentTag.Controls["labelHeader"].Text);
+                        badPages.Add(headerPage.Controls["labelHeader"].Text);
                     }
                 }
             }

@@ -467,7 +467,7 @@ namespace EasyEval
                     //Special Case
                     //當這個 Item 應該要出現， 但他的內容是空的
                     //e.g. [01, 09向護理站詢問 [, 09E EP給予[, 04E 出院衛教[] 
-                    bool valueInvisible = false;
+                    bool valueVisible = false;
 
                     List<string> list = new List<string>();
 
@@ -479,12 +479,12 @@ namespace EasyEval
                         if (subValue.Page != null)
                             page = Pages[subValue.Page];
 
-                        // valueInvisible is set when any named sub-item's control is enabled. Only
+                        // valueVisible is set when any named sub-item's control is enabled. Only
                         // then does an empty NonEmpty list count as missing.
                         if (subValue.Name != null)
                         {
                             if (page.PageControls[subValue.Name].Enabled == true)
-                                valueInvisible = true;
+                                valueVisible = true;
                         }
 
                         string sub = page.GetValue(subValue, ref values);
@@ -520,7 +520,7 @@ namespace EasyEval
 
                     if (list_val == "" && value.NonEmpty == true)
                     {
-                        if (valueInvisible == true)
+                        if (valueVisible == true)
                             return null;
                     }
 
