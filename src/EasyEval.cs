@@ -741,8 +741,7 @@ namespace EasyEval
         {
             foreach (TemplatePage page in TemplatePages.Values)
             {
-                List<TemplateValueInfo> values = page.Values;
-                foreach (TemplateValueInfo value in values)
+                foreach (TemplateValueInfo value in page.Values)
                 {
                     if (value.Tag == tag)
                     {
@@ -886,7 +885,7 @@ namespace EasyEval
                 string key = src[i];
                 // A tag with no value is written as a visible placeholder rather than silently
                 // removed.
-                string value = (values.ContainsKey(key) ? (string)values[key] : "[[missing value = " + key + "]]");
+                string value = (values.ContainsKey(key) ? values[key] : "[[missing value = " + key + "]]");
                 if (render == false)
                 {
                     if (value == "##visibility##")

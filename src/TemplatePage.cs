@@ -642,7 +642,7 @@ namespace EasyEval
                     return eval;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 return null;
             }
